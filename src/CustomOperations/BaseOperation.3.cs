@@ -1,6 +1,7 @@
 using System;
 using Obravel.Protocol.DataTransferObjects;
 using Obravel.Protocol.RequestAndResponse;
+using Obravel.Extentions;
 using Obravel.Logger;
 
 namespace Obravel.Protocol.CustomOperations

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Obravel.Protocol.RequestAndResponse;
 using Obravel.Extentions;
+using Obravel.Protocol.DataTransferObjects;
 
 namespace Obravel.Protocol.CustomOperations
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 using Obravel.ByteParser.DataTypes;
 using Obravel.Extentions;
 using Obravel.Logger;

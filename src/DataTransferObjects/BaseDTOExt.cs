@@ -110,5 +110,15 @@ namespace Obravel.Protocol.DataTransferObjects
             // Throws NullReferenceException if CustomObjectMapper.Init was never called.
             CustomObjectMapper.Mapper.SetObjectFromDictionary(dictionary, dto);
         }
+
+        /// <summary>
+        /// Переводит объект в словарь.
+        /// </summary>
+        /// <param name="dto">Объект дата контракта.</param>
+        /// <returns>Словарь с данными объекта.</returns>
+        public static Dictionary<byte, object> ToDictionary(this IBaseDTO dto)
+        {
+            return CustomObjectMapper.Mapper.ToDictionary(dto);
+        }
     }
 }

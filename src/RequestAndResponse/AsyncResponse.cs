@@ -1,4 +1,4 @@
-using Obravel.ByteParser.Types;
+using Obravel.Protocol.DataTransferObjects;
 
 namespace Obravel.Protocol.RequestAndResponse
 {

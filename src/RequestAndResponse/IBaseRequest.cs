@@ -7,5 +7,15 @@ namespace Obravel.Protocol.RequestAndResponse
     /// </summary>
     public interface IBaseRequest
     {
+        /// <summary>
+        /// Признак валидности запроса.
+        /// </summary>
+        bool IsValid { get; }
+
+        /// <summary>
+        /// Сообщение об ошибке невалидного запроса.
+        /// </summary>
+        /// <returns>Сообщение об ошибке.</returns>
+        string GetErrorMessage();
     }
 }
