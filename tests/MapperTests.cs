@@ -30,6 +30,18 @@ namespace Obravel.Protocol.Tests
 
             var request = ServerOperationMapper.Get<TestRequest, DataMemberAttribute>(new Dictionary<byte, object> { { 1, "bob" } });
             Assert.Equal(7, request.Count);
+
+            var failed = Assert.Throws<Exception>(() => ServerOperationMapper.Get<StrictRequest, DataMemberAttribute>(new Dictionary<byte, object> { { 1, null } }));
+            Assert.Contains("code = 1", failed.Message);
+            Assert.IsType<ArgumentNullException>(failed.InnerException.InnerException);
+        }
+
+        public class StrictRequest : BaseDTO
+        {
+            private string name;
+
+            [DataMember(Code = 1)]
+            public string Name { get => name; set => name = value ?? throw new ArgumentNullException(nameof(value)); }
         }
 
         [Fact]

@@ -87,10 +87,9 @@ namespace Obravel.Protocol.Mapper
                     }
                     catch (Exception e)
                     {
-                        // element is never null here: a null value fails the `as` test and goes to
-                        // the plain SetValue branch, which for a value-type property would throw
-                        // and then hit element.GetType() in this handler.
-                        throw new Exception($"Error: property [code = {code}, type = {cachedProperty.PropertyInfo.PropertyType.Name}], value [type = {element.GetType().Name}]", e);
+                        // element may be null here: a null value fails the `as` test and goes to
+                        // the plain SetValue branch, whose setter may throw on it.
+                        throw new Exception($"Error: property [code = {code}, type = {cachedProperty.PropertyInfo.PropertyType.Name}], value [type = {element?.GetType().Name ?? "null"}]", e);
                     }
                 }
                 else if (!dataMemberAttribute.IsOptional)
