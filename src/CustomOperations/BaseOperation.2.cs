@@ -10,29 +10,29 @@ namespace Obravel.Protocol.CustomOperations
     /// </summary>
     /// <typeparam name="T">Тип реквеста.</typeparam>
     /// <typeparam name="TR">Тип респонса.</typeparam>
-    /// <typeparam name="T1">Тип типа кода операции.</typeparam>
-    /// <typeparam name="T2">Тип кода ошибки.</typeparam>
-    /// <typeparam name="TR1">Тип типа дата контракта.</typeparam>
-    /// <typeparam name="TR2">Тип операции.</typeparam>
-    public abstract class BaseOperation<T, TR, T1, T2, TR1, TR2> : BaseOperation
+    /// <typeparam name="TCode">Тип типа кода операции.</typeparam>
+    /// <typeparam name="TErrorCode">Тип кода ошибки.</typeparam>
+    /// <typeparam name="TChangedProperties">Тип типа дата контракта.</typeparam>
+    /// <typeparam name="TOperationResponse">Тип операции.</typeparam>
+    public abstract class BaseOperation<T, TR, TCode, TErrorCode, TChangedProperties, TOperationResponse> : BaseOperation
         where T : IBaseRequest
         where TR : IBaseResponse, new()
-        where T1 : struct
-        where T2 : struct
-        where TR1 : IBaseDTO, new()
-        where TR2 : IOperationResponse, new()
+        where TCode : struct
+        where TErrorCode : struct
+        where TChangedProperties : IBaseDTO, new()
+        where TOperationResponse : IOperationResponse, new()
     {
         /// <summary>
         /// Обработчик запроса.
         /// </summary>
-        public OperationRequestHandler<T, TR, TR1> OnRequestHandler;
+        public OperationRequestHandler<T, TR, TChangedProperties> OnRequestHandler;
 
         /// <summary>
         /// Код операции.
         /// </summary>
         public override byte Code
         {
-            // Convert.ToByte throws OverflowException if the enum value of T1 lies outside 0 to
+            // Convert.ToByte throws OverflowException if the enum value of TCode lies outside 0 to
             // 255.
             get { return  Convert.ToByte(CodeType); }
         }
@@ -40,7 +40,7 @@ namespace Obravel.Protocol.CustomOperations
         /// <summary>
         /// Тип кода операции.
         /// </summary>
-        protected abstract T1 CodeType { get; }
+        protected abstract TCode CodeType { get; }
         /// <summary>
         /// Имя кода операции.
         /// </summary>
@@ -61,7 +61,7 @@ namespace Obravel.Protocol.CustomOperations
         /// <summary>
         /// Тип кода ошибки.
         /// </summary>
-        protected abstract T2 ErrorCodeType { get; }
+        protected abstract TErrorCode ErrorCodeType { get; }
         /// <summary>
         /// Имя кода ошибки.
         /// </summary>
@@ -95,7 +95,7 @@ namespace Obravel.Protocol.CustomOperations
         /// <returns>Тип респонса.</returns>
         protected override  IOperationResponse ResponseInstance()
         {
-            return new TR2();
+            return new TOperationResponse();
         }
 
         /// <summary>
@@ -104,9 +104,9 @@ namespace Obravel.Protocol.CustomOperations
         /// <returns>Значение дата контракта по умолчанию.</returns>
         protected override IBaseDTO DefaultChangedProperties()
         {
-            // For a reference-type TR1 this is null, not a new instance, even though TR1 has a
-            // new() constraint.
-            return default(TR1);
+            // For a reference-type TChangedProperties this is null, not a new instance, even though
+            // TChangedProperties has a new() constraint.
+            return default(TChangedProperties);
         }
 
         /// <summary>
@@ -120,8 +120,8 @@ namespace Obravel.Protocol.CustomOperations
         {
             // OnRequestHandler must be assigned before a request arrives, else this throws
             // NullReferenceException. The cast throws if the request is not T.
-            TR response = OnRequestHandler((T)request, peer, out var changePropertiesDTO1);
-            changePropertiesDTO = changePropertiesDTO1;
+            TR response = OnRequestHandler((T)request, peer, out var changedProperties);
+            changePropertiesDTO = changedProperties;
             return response;
         }
     }

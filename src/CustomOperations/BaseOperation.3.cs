@@ -7,28 +7,28 @@ using Obravel.Logger;
 namespace Obravel.Protocol.CustomOperations
 {
     /// <summary>
-    /// Base for operations bound to an enum-like code type T1 and error type T2; both are converted
-    /// with Convert, so their values must fit a Byte and an Int16.
+    /// Base for operations bound to an enum-like code type TCode and error type TErrorCode; both are
+    /// converted with Convert, so their values must fit a Byte and an Int16.
     /// </summary>
     public abstract class BaseOperation<T, TR,
-                                        T1, T2, TR1> : BaseOperation
+                                        TCode, TErrorCode, TChangedProperties> : BaseOperation
 
         where T : IBaseRequest
 
         where TR : IBaseResponse,
                    new()
 
-        where T1 : struct
+        where TCode : struct
 
-        where T2 : struct
+        where TErrorCode : struct
 
-        where TR1 : IBaseDTO,
+        where TChangedProperties : IBaseDTO,
                    new()
     {
-        public OperationRequestHandler<T, TR, TR1> OnRequestHandler;
+        public OperationRequestHandler<T, TR, TChangedProperties> OnRequestHandler;
 
         #region IOperation overrides
-        protected abstract T1 CodeType { get; }
+        protected abstract TCode CodeType { get; }
         public override Byte Code
         {
             get
@@ -44,7 +44,7 @@ namespace Obravel.Protocol.CustomOperations
             }
         }
 
-        protected abstract T2 ErrorCodeType { get; }
+        protected abstract TErrorCode ErrorCodeType { get; }
         public override Int16 ErrorCode
         {
             get
@@ -95,7 +95,7 @@ namespace Obravel.Protocol.CustomOperations
 
             // Stays at its default when the handler throws, so the send step gets no refresh data
             // after a failure.
-            TR1 refreshData = default(TR1);
+            TChangedProperties refreshData = default(TChangedProperties);
             try
             {
                 TR response = OnRequestHandler((T)request, peer, out refreshData);

@@ -12,12 +12,12 @@ namespace Obravel.Protocol.CustomOperations
     /// </summary>
     /// <typeparam name="T">Тип реквеста.</typeparam>
     /// <typeparam name="TR">Тип респонса.</typeparam>
-    /// <typeparam name="TR1">Тип дата контракта.</typeparam>
+    /// <typeparam name="TChangedProperties">Тип дата контракта.</typeparam>
     /// <param name="request">Реквест.</param>
     /// <param name="peer">Отправитель.</param>
     /// <param name="changePropertiesDTO">дата контракта - web peer.</param>
     /// <returns>Респонс.</returns> 
-    public delegate TR OperationRequestHandler<in T, out TR, TR1>(T request, IPeer peer, out TR1 changePropertiesDTO);
+    public delegate TR OperationRequestHandler<in T, out TR, TChangedProperties>(T request, IPeer peer, out TChangedProperties changePropertiesDTO);
 
     /// <summary>
     /// Базовая операция: проверяет реквест, вызывает обработчик, строит ответ, отдает его
