@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Obravel.Protocol.Tests
 {
-    /// <summary>Each test runs on both generic bases: false = BaseOperation.3.cs, true = BaseOperation.2.cs.</summary>
+    /// <summary>Each test runs on both generic bases: false = the five-parameter base, true = the six-parameter base.</summary>
     public class OperationTests : ServerTestBase
     {
         private static readonly TestPeer Peer = new TestPeer { Id = 42 };

@@ -42,14 +42,14 @@ namespace Obravel.Protocol.Tests
         Failed = 100
     }
 
-    /// <summary>Operation on the five-parameter base (BaseOperation.3.cs).</summary>
+    /// <summary>Operation on the five-parameter base.</summary>
     public class JoinOperation : BaseOperation<TestRequest, TestResponse, BaseOperationCode, TestErrorCode, TestResponse>
     {
         protected override BaseOperationCode CodeType => BaseOperationCode.Join;
         protected override TestErrorCode ErrorCodeType => TestErrorCode.Failed;
     }
 
-    /// <summary>Operation on the six-parameter base (BaseOperation.2.cs).</summary>
+    /// <summary>Operation on the six-parameter base.</summary>
     public class RpcOperation : BaseOperation<TestRequest, TestResponse, BaseOperationCode, TestErrorCode, TestResponse, CustomOperationResponse>
     {
         protected override BaseOperationCode CodeType => BaseOperationCode.Rpc;

@@ -34,14 +34,14 @@ namespace Obravel.Protocol.Examples
         Banned = 10
     }
 
-    /// <summary>On the five-parameter base (BaseOperation.3.cs).</summary>
+    /// <summary>On the five-parameter base.</summary>
     public class AuthenticateOperation : BaseOperation<LoginRequest, GreetingResponse, BaseOperationCode, ServerErrorCode, GreetingResponse>
     {
         protected override BaseOperationCode CodeType => BaseOperationCode.Authenticate;
         protected override ServerErrorCode ErrorCodeType => ServerErrorCode.Banned;
     }
 
-    /// <summary>On the six-parameter base (BaseOperation.2.cs).</summary>
+    /// <summary>On the six-parameter base.</summary>
     public class JoinLobbyOperation : BaseOperation<LoginRequest, GreetingResponse, BaseOperationCode, ServerErrorCode, GreetingResponse, CustomOperationResponse>
     {
         protected override BaseOperationCode CodeType => BaseOperationCode.JoinLobby;
