@@ -37,7 +37,7 @@ namespace Obravel.Protocol.Mapper
             var cachedProperties = t.GetType().GetCachedProperties<TA>();
             foreach (var cachedProperty in cachedProperties)
             {
-                var dataMemberAttribute = (IDataMemberAttribute)(cachedProperty).Attribute;
+                var dataMemberAttribute = cachedProperty.Attribute;
                 var code = dataMemberAttribute.Code;
                 // A cached entry without PropertyInfo is treated as a broken mapping and stops the
                 // whole fill, before any lookup in the dictionary.
@@ -120,7 +120,7 @@ namespace Obravel.Protocol.Mapper
             {
                 // Add throws on a duplicate Code, so codes must be unique per type. Null property
                 // values are written as null entries, not skipped.
-                result.Add(((IDataMemberAttribute)cachedProperty.Attribute).Code, cachedProperty.PropertyInfo.GetValue(data, null));
+                result.Add(cachedProperty.Attribute.Code, cachedProperty.PropertyInfo.GetValue(data, null));
             }
 
             return result;
