@@ -27,7 +27,7 @@ namespace Obravel.Protocol.CustomOperations
     {
         public OperationRequestHandler<T, TR, TChangedProperties> OnRequestHandler;
 
-        #region IOperation overrides
+        #region BaseOperation overrides
         protected abstract TCode CodeType { get; }
         public override Byte Code
         {
