@@ -44,7 +44,7 @@ namespace Obravel.Protocol.Tests
             Assert.Equal(operation.Code, reply.OperationCode);
             Assert.Equal("hi bob x3", reply.Parameters[1]);
             var sent = Assert.Single(Sent);
-            Assert.Equal(42, sent.Item1);
+            Assert.Equal(Peer.Id, sent.Item1);
             Assert.Same(reply, sent.Item2);
             Assert.Equal(new TestResponse { Greeting = "changed" }, sent.Item3);
         }
